@@ -1,0 +1,7 @@
+namespace torverix.common 
+{
+    public enum CommonElements 
+    {
+		MAIN_CAMERA
+    }
+}

@@ -1,0 +1,10 @@
+namespace torverix.common
+{
+    public enum CommonScreens
+    {
+		GAME,
+		START_MENU,
+		NONE
+
+	}
+}

@@ -1,0 +1,14 @@
+using torverix.cross.config;
+using torverix.game.controllers;
+using torverix.cross.utils;
+using torverix.game.models;
+using strange.extensions.signal.impl;
+
+namespace torverix.game.config
+{
+    public class PlayerPassTheStartLineSignal : Signal { }
+    public class CarExplosionSignal : Signal<UnityEngine.Vector3>
+    {
+        public CarExplosionSignal() { }
+    }
+}

@@ -1,0 +1,18 @@
+
+namespace torverix.game.models
+{
+    public interface IRaceModel
+    {
+        float RaceHeight
+        {
+            get;
+            set;
+        }
+
+        int Round
+        {
+            get;
+            set;
+        }
+    }
+}
