@@ -16,14 +16,16 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool mute;
-        public float volume = 1f;
         bool playing;
+        float startTime;
 
-        // Nothing is heard, so a clip stays "playing" until Stop or Pause.
-        public bool isPlaying { get { return playing; } }
+        // Nothing is heard: a clip "plays" for its length, or until Stop when it loops or has no length.
+        public bool isPlaying
+        {
+            get { return playing && clip != null && (loop || clip.length <= 0 || Time.time - startTime < clip.length); }
+        }
 
-        public void Play() { playing = clip != null; }
+        public void Play() { playing = clip != null; startTime = Time.time; }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
     }
 }

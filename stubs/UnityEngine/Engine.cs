@@ -493,7 +493,6 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return Engine.Load(path, typeof(Object)); }
         public static Object Load(string path, Type systemTypeInstance) { return Engine.Load(path, systemTypeInstance); }
-        public static T Load<T>(string path) where T : Object { return (T)Engine.Load(path, typeof(T)); }
     }
 }
 

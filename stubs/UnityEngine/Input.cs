@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Return = 13,
         Escape = 27,
         Space = 32,
         UpArrow = 273,
@@ -19,7 +18,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Dictionary<string, KeyCode> keyNames = new Dictionary<string, KeyCode> {
-            { "return", KeyCode.Return }, { "escape", KeyCode.Escape }, { "space", KeyCode.Space },
+            { "escape", KeyCode.Escape }, { "space", KeyCode.Space },
             { "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "right", KeyCode.RightArrow }, { "left", KeyCode.LeftArrow }
         };
 

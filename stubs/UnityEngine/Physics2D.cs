@@ -39,22 +39,20 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
         public abstract Bounds bounds { get; }
     }
 
-    // An axis-aligned box: size and offset scaled by the object's scale, rotation ignored.
+    // An axis-aligned box around the object's position: size scaled by the object's scale, rotation ignored.
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         public override Bounds bounds
         {
             get
             {
                 Vector3 scale = transform.lossyScale;
-                Vector3 center = transform.position + Vector3.Scale(offset, scale);
-                return new Bounds(center, new Vector3(System.Math.Abs(size.x * scale.x), System.Math.Abs(size.y * scale.y), 0));
+                return new Bounds(transform.position, new Vector3(System.Math.Abs(size.x * scale.x), System.Math.Abs(size.y * scale.y), 0));
             }
         }
     }
@@ -64,10 +62,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.GetComponent<Rigidbody2D>(); } }
     }
 
     static class Physics2D
@@ -117,7 +112,7 @@ namespace UnityEngine
         static void Deliver(Collider2D self, Collider2D other, string message, bool trigger, bool exit)
         {
             if (exit ? self.gameObject.destroyed : !(Live(self) && Live(other))) return;
-            object arg = trigger ? (object)other : new Collision2D { collider = other, otherCollider = self };
+            object arg = trigger ? (object)other : new Collision2D { collider = other };
             Engine.SendMessage(self.gameObject, message, arg);
         }
     }

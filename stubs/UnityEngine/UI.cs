@@ -44,7 +44,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
         public Vector2 delta;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -79,7 +78,7 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
         public GameObject currentSelectedGameObject { get; private set; }
 
         void OnEnable() { current = this; }
@@ -125,9 +124,7 @@ namespace UnityEngine.UI
     public class AnimationTriggers
     {
         public string normalTrigger = "Normal";
-        public string highlightedTrigger = "Highlighted";
         public string pressedTrigger = "Pressed";
-        public string disabledTrigger = "Disabled";
     }
 
     public class Selectable : MonoBehaviour

@@ -40,9 +40,9 @@ namespace torverix.cross.controllers
                 }
                 crossCamera.SetActive(true);
             }
-			// Only START_GAME and START_MENU map to scenes; any other value clears contexts
+			// Only GAME and START_MENU map to scenes; any other value clears contexts
 			// without loading a new one.
-			if(contextToLoad == torverix.common.CommonScreens.START_GAME){
+			if(contextToLoad == torverix.common.CommonScreens.GAME){
                 loadSceneSignal.Dispatch(GAME_CONTEXT_SCENE_NAME);
 			} else if (contextToLoad == torverix.common.CommonScreens.START_MENU){
                 loadSceneSignal.Dispatch(MENU_CONTEXT_SCENE_NAME);

@@ -16,10 +16,15 @@ namespace torverix.cross.controllers
 	/// throws.
 	/// </summary>
 	class UpdateLoadingCommand : Command{
+		[Inject]
+		public string status{get;set;}
+		[Inject]
+		public float progress{get;set;}
 		public override void Execute(){
             try
             {
                 LoadingView lv = (LoadingView)injectionBinder.GetInstance(typeof(LoadingView), config.LoadingDatas.LOADING_SCENE);
+                lv.SetStatus(status, progress);
             }
             catch(Exception)
             {

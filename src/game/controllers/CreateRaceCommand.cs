@@ -9,7 +9,6 @@ using torverix.cross.utils;
 using strange.extensions.context.api;
 using System.Collections.Generic;
 using torverix.cross.config;
-using torverix.sound.config;
 using torverix.common;
 
 namespace torverix.game.controllers {

@@ -8,6 +8,7 @@ using strange.extensions.command.impl;
 using torverix.cross.config;
 using torverix.cross.models;
 using torverix.game.config;
+using torverix.common;
 
 
 namespace torverix.game.controllers

@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.command.impl;
-using torverix.game.signals;
 using torverix.common;
 using torverix.game.views;
 using torverix.game.models;

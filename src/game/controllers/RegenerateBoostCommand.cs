@@ -1,7 +1,6 @@
 using UnityEngine;
 using strange.extensions.command.impl;
 using torverix.game.config;
-using torverix.sound.config;
 using torverix.cross.config;
 using torverix.game.models;
 

@@ -3,10 +3,8 @@ using strange.extensions.command.impl;
 using torverix.game.config;
 using torverix.common;
 using torverix.game.models;
-using torverix.sound.controllers;
 using torverix.cross.models;
 using torverix.game.views;
-using torverix.sound.config;
 using torverix.cross.config;
 
 namespace torverix.game.controllers {

@@ -1,7 +1,6 @@
 using torverix.common;
 using torverix.cross;
 using torverix.game.config;
-using torverix.graphics;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -12,7 +11,7 @@ namespace torverix.game.views
     /// last received position, while forward motion comes from the averaged velocity of the last
     /// three updates.
     /// </summary>
-    public class DynamicObjectView : AbstractObjectView
+    public partial class DynamicObjectView : AbstractObjectView
     {
         private Vector3 updatePosition;
         private Vector3 prevPosition;

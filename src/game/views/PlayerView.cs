@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using strange.extensions.signal.impl;
 using torverix.cross.controllers;
-using torverix.game.services.providers;
 
 namespace torverix.game.views
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using strange.extensions.signal.impl;
 using torverix.common;
 using torverix.cross.utils;
-using torverix.graphics;
 using UnityEngine.UI;
 using torverix.game.config;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using torverix.common;
 using torverix.game.config;
 using torverix.game.models;
-using torverix.game.utils;
 using strange.extensions.signal.impl;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using torverix.cross.views;
 using torverix.cross.controllers;
 using torverix.cross.models;
 using torverix.common;
-using torverix.menu.models;
 using torverix.menu.views;
 
 namespace torverix.menu.config

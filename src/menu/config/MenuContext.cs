@@ -55,6 +55,7 @@ namespace torverix.menu.config
             mediationBinder.Bind<CanvasView>().To<CanvasMediator>();
             mediationBinder.Bind<AboutView>().To<AboutMediator>();
             mediationBinder.Bind<OptionsView>().To<OptionsMediator>();
+            mediationBinder.Bind<CarDecorationView>().To<CarDecorationMediator>();
 
 
         }

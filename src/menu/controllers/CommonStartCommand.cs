@@ -5,7 +5,6 @@ using strange.extensions.signal.impl;
 using System.Collections.Generic;
 using torverix.menu.config;
 using torverix.common;
-using torverix.menu.models;
 using torverix.cross.models;
 using System.Collections;
 using torverix.cross.config;

@@ -14,8 +14,9 @@ namespace torverix.test.controllers
             // does not matter.
             Debug.Log("Starting tests...");
 
-            // Only created here. None of its test methods are called.
+            // Generates a random road; passes unless generation throws.
             MapGeneratorTest mapGeneratorTest = new MapGeneratorTest();
+            mapGeneratorTest.GenerateRandom();
 
             CircularCacheTest circularCacheTest = new CircularCacheTest();
             circularCacheTest.CheckSizeAndCapacity();

@@ -1,0 +1,7 @@
+namespace torverix.game.controllers
+{
+    public interface IGameNetworkListener
+    {
+        void UnbindAll();
+    }
+}
