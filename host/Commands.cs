@@ -23,47 +23,55 @@ namespace Host
 		public static bool QuitRequested { get; set; }
 
 		/// <summary>
-		/// Runs one command line. Returns the seconds that frames must keep running before the
-		/// next command (`wait`), else 0.
+		/// Runs one command line; `wait` runs the frames in real time before it returns.
 		/// </summary>
-		public static float Run(string line)
+		public static void Run(string line)
 		{
 			string[] parts = line.Trim().Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
-			if (parts.Length == 0 || parts[0].StartsWith("#")) return 0;
+			if (parts.Length == 0) return;
+			int needed = parts[0] == "key" || parts[0] == "axis" ? 3 : parts[0] == "show" || parts[0] == "quit" ? 1 : 2;
+			if (parts.Length < needed)
+			{
+				Out.WriteLine("error: missing argument: " + line.Trim());
+				return;
+			}
+			double number = 0;
+			if ((parts[0] == "axis" || parts[0] == "wait")
+				&& !double.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			{
+				Out.WriteLine("error: not a number: " + line.Trim());
+				return;
+			}
 			try
 			{
 				switch (parts[0])
 				{
 					case "key": Key(parts[1], parts[2]); break;
-					case "axis": Input.SetAxis(parts[1], float.Parse(parts[2], CultureInfo.InvariantCulture)); break;
+					case "axis": Input.SetAxis(parts[1], (float)number); break;
 					case "click": Click(parts[1]); break;
 					case "press": Press(parts[1]); break;
 					case "release": Release(parts[1]); break;
 					case "type": Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
-					case "wait": return float.Parse(parts[1], CultureInfo.InvariantCulture);
+					case "wait": Program.RunFor(number); break;
 					case "show": Out.Write(Show()); break;
 					case "quit": QuitRequested = true; break;
 					default: Out.WriteLine("error: unknown command: " + line.Trim()); break;
 				}
 			}
-			catch (IndexOutOfRangeException)
+			catch (Exception e)
 			{
-				Out.WriteLine("error: missing argument: " + line.Trim());
-			}
-			catch (FormatException)
-			{
-				Out.WriteLine("error: not a number: " + line.Trim());
+				// As Unity does with an exception in an event handler: log it and go on.
+				Console.Error.WriteLine("Exception: " + e);
 			}
 			Out.Flush();
-			return 0;
 		}
 
 		static void Key(string name, string state)
 		{
 			KeyCode key;
-			if (!Enum.TryParse(name, true, out key) || !Enum.IsDefined(typeof(KeyCode), key))
+			if (!Enum.TryParse(name, true, out key) || !Enum.IsDefined(typeof(KeyCode), key) || state != "down" && state != "up")
 			{
-				Out.WriteLine("error: unknown key: " + name);
+				Out.WriteLine("error: unknown key or state: " + name + " " + state);
 				return;
 			}
 			Input.SetKey(key, state == "down");

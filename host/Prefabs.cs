@@ -46,25 +46,17 @@ namespace Host
 
 			Engine.RegisterPrefab("map/Race", go => go.AddComponent<RaceView>());
 			// Road items are 10 units high, the server's spacing of the objects along the road.
-			Engine.RegisterPrefab("map/Road_0", go => {
-				go.AddComponent<SpriteRenderer>();
-				Scenes.Trigger(go, 8, 10);
-			});
+			Engine.RegisterPrefab("map/Road_0", go => Scenes.Trigger(go, 8, 10));
 			foreach (string decor in DECORS)
 			{
-				Engine.RegisterPrefab("map/" + decor, go => {
-					go.AddComponent<SpriteRenderer>();
-					go.AddComponent<StaticDecorView>();
-				});
+				Engine.RegisterPrefab("map/" + decor, go => go.AddComponent<StaticDecorView>());
 			}
 			Engine.RegisterPrefab("map/Bonus", go => {
-				go.AddComponent<SpriteRenderer>();
 				Scenes.Trigger(go, 2, 2);
 				go.AddComponent<BonusView>();
 			});
 			Engine.RegisterPrefab("map/Obstacle", go => {
 				go.layer = LayerMask.NameToLayer("Obstacle");
-				go.AddComponent<SpriteRenderer>();
 				go.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
 			});
 
@@ -86,9 +78,7 @@ namespace Host
 		{
 			go.tag = CommonTags.PLAYER;
 			go.layer = LayerMask.NameToLayer("Player");
-			go.AddComponent<Rigidbody2D>();
 			go.AddComponent<BoxCollider2D>().size = new Vector2(2, 4);
-			go.AddComponent<CarController>();
 			PlayerView view = go.AddComponent<PlayerView>();
 			view.spriteRenderer = go.AddComponent<SpriteRenderer>();
 		}
@@ -96,8 +86,6 @@ namespace Host
 		// Another player's car (the code adds its views); Drive lets `move` events drive it.
 		static void OtherCar(GameObject go)
 		{
-			go.AddComponent<Rigidbody2D>();
-			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<CarController>();
 			go.AddComponent<Drive>();
 			Scenes.Obj("CarName", go, 0, 3).AddComponent<TextMesh>();
@@ -114,8 +102,6 @@ namespace Host
 
 		static void DecorationCar(GameObject go)
 		{
-			go.AddComponent<Rigidbody2D>();
-			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<CarController>();
 			go.AddComponent<CarDecorationView>();
 		}

@@ -11,6 +11,8 @@ namespace Host
 	public static class Program
 	{
 		const double FRAME_SECONDS = 1.0 / 60.0;
+		// Unity's default maximum time step: a stalled frame does not move things further.
+		const float MAX_DELTA = 1f / 3f;
 
 		static readonly Stopwatch clock = Stopwatch.StartNew();
 		static double lastFrame;
@@ -36,21 +38,12 @@ namespace Host
 			Frame();
 			Frame();
 
-			double waitUntil = 0;
 			while (!Engine.QuitRequested && !Commands.QuitRequested)
 			{
-				if (clock.Elapsed.TotalSeconds >= waitUntil)
-				{
-					string line;
-					if (lines.TryTake(out line))
-					{
-						float wait = Commands.Run(line);
-						if (wait > 0) waitUntil = clock.Elapsed.TotalSeconds + wait;
-						continue;
-					}
-					if (lines.IsCompleted) break;
-				}
-				Frame();
+				string line;
+				if (lines.TryTake(out line)) Commands.Run(line);
+				else if (lines.IsCompleted) break;
+				else Frame();
 			}
 			Console.Out.Flush();
 			// The socket library keeps threads of its own: end the process with the loop.
@@ -72,7 +65,7 @@ namespace Host
 			}
 			float dt = (float)(now - lastFrame);
 			lastFrame = now;
-			Engine.Step(dt);
+			Engine.Step(Math.Min(dt, MAX_DELTA));
 		}
 
 		/// <summary>

@@ -2,7 +2,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using strange.extensions.context.impl;
 using torverix.common;
 using torverix.cross;
 using torverix.cross.views;
@@ -53,7 +52,6 @@ namespace Host
 		{
 			GameObject root = Ui("Loading", null, 1280, 720);
 			root.tag = "LoadingView";
-			root.AddComponent<Canvas>();
 			LoadingView view = root.AddComponent<LoadingView>();
 			view.status = Label("LoadingStatus", root, "Loading");
 			view.progressBar = Ui("LoadingProgress", root, 400, 20).AddComponent<Image>();
@@ -125,7 +123,6 @@ namespace Host
 
 			GameObject ui = Ui("GameUI", root, 1280, 720);
 			ui.tag = CommonTags.GAME_UI;
-			ui.AddComponent<Canvas>();
 			GameUIView hud = ui.AddComponent<GameUIView>();
 			hud.loaderBackground = Ui("HudLoader", ui, 1280, 720);
 			hud.loaderBackground.AddComponent<Image>();
@@ -152,9 +149,8 @@ namespace Host
 			MobileControllerView controller = controllerGo.AddComponent<MobileControllerView>();
 			controller.knobContainer = Ui("KnobContainer", controllerGo, 200, 200, -500, -250);
 			hud.controlKnobPositionner = Positionner(controller.knobContainer, new Vector3(500, -250, 0));
+			// KnobControl makes its zone a MobileButton too, which brings a Button and an EventTrigger.
 			GameObject zone = Ui("KnobZone", controller.knobContainer, 200, 200);
-			zone.AddComponent<Button>();
-			zone.AddComponent<EventTrigger>();
 			GameObject knobGo = Ui("Knob", zone, 60, 60);
 			knobGo.AddComponent<Button>();
 			knobGo.AddComponent<EventTrigger>();
@@ -180,7 +176,6 @@ namespace Host
 
 			GameObject world = Ui("WorldCanvas", root, 32, 18);
 			world.tag = "WorldCanvas";
-			world.AddComponent<Canvas>();
 
 			ObjectPool pool = Obj("ObjectPool", root).AddComponent<ObjectPool>();
 			pool.objectPrefabs = new[] { Prefab("map/Road_0"), Prefab("ui/BonusUIPoint"), Prefab("ui/BonusUIRound") };

@@ -43,6 +43,8 @@ namespace Tests
 			Environment.SetEnvironmentVariable("RACE_SERVER_URL", Url);
 			Environment.SetEnvironmentVariable("RACE_PREFS_FILE", Path.Combine(Path.GetTempPath(), "race-tests-" + port + ".json"));
 			Scenes.RegisterAll();
+			// The device is online whatever network this machine has; a test may take it offline.
+			Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			for (int i = 0; i < 100; i++)
 			{
 				try { using (new TcpClient("localhost", port)) return; }

@@ -16,10 +16,14 @@ namespace UnityEngine
 
         public static bool isShowingSplashScreen { get { return false; } }
 
+        // The device's reachability when the host or a test sets it; null: the machine's network state.
+        public static NetworkReachability? reachability;
+
         public static NetworkReachability internetReachability
         {
             get
             {
+                if (reachability.HasValue) return reachability.Value;
                 return NetworkInterface.GetIsNetworkAvailable()
                     ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
             }
