@@ -41,9 +41,10 @@ namespace Host
 			while (!Engine.QuitRequested && !Commands.QuitRequested)
 			{
 				string line;
+				// Each command gets a frame of its own, as a device's input comes between frames.
 				if (lines.TryTake(out line)) Commands.Run(line);
 				else if (lines.IsCompleted) break;
-				else Frame();
+				Frame();
 			}
 			Console.Out.Flush();
 			// The socket library keeps threads of its own: end the process with the loop.
