@@ -37,8 +37,8 @@ public class Drive : MonoBehaviour {
         float x = NetworkEvent.GetFloat("x", e.data);
         float y = NetworkEvent.GetFloat("y", e.data);
         float rotation = NetworkEvent.GetFloat("r", e.data);
-        // The time arrives as a string and is parsed into an int for SetNetworkPosition.
-        int time = NetworkEvent.GetStringAsInt("t", e.data);
+        // The time arrives as a string and is parsed into a long for SetNetworkPosition.
+        long time = NetworkEvent.GetStringAsLong("t", e.data);
 
         Vector3 v = new Vector3(x, y, 0f); 
         view.SetNetworkPosition(v, time);

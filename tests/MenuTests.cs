@@ -110,8 +110,11 @@ namespace Tests
 			World.Run("key Escape down");
 			World.Step();
 			Assert.False(Engine.QuitRequested);
+			World.Run("key Escape up");
 			World.Run("click AboutOkButton");
 			Assert.DoesNotContain("AboutText:", World.Run("show"));
+			World.Step();
+			World.Run("key Escape down");
 			World.Step();
 			Assert.True(Engine.QuitRequested);
 		}

@@ -147,6 +147,12 @@ namespace Tests
 				long t = torverix.common.Timing.CurrentMilliseconds();
 				bob.Send("player:update", "{\"x\":-4,\"y\":30,\"r\":0,\"t\":\"" + (t + 100) + "\"}");
 				World.Until(() => other.transform.localPosition.x < -3.9f && other.transform.localPosition.y > 20, "Bob's car moving");
+				// Its minimap icon stands at the car's y within the race, as a share of the minimap's height.
+				PlayerIconView icon = World.All<PlayerIconView>().First(i => !i.isLocalPlayer);
+				float raceHeight = Get<torverix.game.models.IRaceModel>().RaceHeight;
+				World.Step();
+				float expected = other.transform.localPosition.y % raceHeight / raceHeight * icon.transform.parent.GetComponent<RectTransform>().rect.height;
+				Assert.InRange(icon.transform.localPosition.y, expected - 2, expected + 2);
 				bob.Send("room:leave", "{}");
 				World.Until(() => World.Find<OtherPlayerView>() == null, "Bob's car removed", 5);
 			}
@@ -263,10 +269,12 @@ namespace Tests
 		public void MenuKeyLeavesForTheMenuAndPlayWorksAgain()
 		{
 			ToRaceAside("Ann");
+			// Held as a person's press lasts, until the menu is up: one MENU, the program goes on.
 			World.Run("key Escape down");
-			World.Step();
-			World.Run("key Escape up");
 			World.Until(World.InMenu, "the menu");
+			World.Step(12);
+			World.Run("key Escape up");
+			Assert.False(Engine.QuitRequested);
 			Assert.Null(World.Find<PlayerView>());
 			Assert.NotNull(World.Find("MainCamera"));
 			World.Step(30);
@@ -283,7 +291,7 @@ namespace Tests
 				World.Until(() => World.Find<Drive>() != null, "Bob's car with Drive");
 				Transform other = World.Find<Drive>().transform;
 				World.Step(2);
-				bob.Send("move", "{\"x\":-4,\"y\":20,\"r\":0.3,\"t\":\"1000\"}");
+				bob.Send("move", "{\"x\":-4,\"y\":20,\"r\":0.3,\"t\":\"" + torverix.common.Timing.CurrentMilliseconds() + "\"}");
 				World.Until(() => other.localPosition.x < -3.9f, "the car following the move");
 				Assert.Equal(0.3f, other.rotation.z, 3);
 				Assert.Equal(200f, other.GetComponent<CarController>().carConfig.MaxSpeed);

@@ -76,8 +76,7 @@ namespace torverix.cross.controllers{
 					}else if(Input.GetKey(KeyCode.DownArrow)){
 					inputAxisSignal.Dispatch(InputEvents.DOWN, -1f);
 				}
-					// GetKey, not GetKeyDown, so MENU is sent every frame while Escape is held.
-					if(Input.GetKey(KeyCode.Escape)){
+					if(Input.GetKeyDown(KeyCode.Escape)){
 					inputButtonSignal.Dispatch(InputEvents.MENU, true);
 				}
 					

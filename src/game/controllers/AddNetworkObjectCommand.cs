@@ -137,6 +137,7 @@ namespace torverix.game.controllers
 			PlayerIconView icon = gameUI.GetComponent<GameUIView>().AddPlayerIcon(iconGo);
             icon.isLocalPlayer = false;
             icon.SetTransform (tf);
+            icon.SetRaceHeight(raceModel.RaceHeight);
             icon.ID = id;
 
         }

@@ -24,6 +24,9 @@ namespace torverix.game.controllers {
 
 		[Inject]
 		public IPlayerModel playerModel {get;set;}
+
+		[Inject]
+		public IRaceModel raceModel {get;set;}
 		
 		[Inject(GameElements.GAME_ENVIRONMENT)]
 		public GameObject environment {get;set;}
@@ -85,6 +88,7 @@ namespace torverix.game.controllers {
 			PlayerIconView iconView = gameUI.GetComponent<GameUIView> ().AddPlayerIcon (iconGo);
 			iconView.isLocalPlayer = true;
 			iconView.SetTransform(tf);
+			iconView.SetRaceHeight(raceModel.RaceHeight);
 			iconView.SetColor (Color.red);
 			// The local player's icon always uses ID 0.
 			iconView.ID = 0;
