@@ -45,6 +45,10 @@ public class Drive : MonoBehaviour {
         view.SetRotation(rotation);
     }
 
+    void OnDestroy() {
+        socket.Off("move", MoveMe);
+    }
+
     private class Vect2 {
         public String x { get; set; }
         public String y { get; set; }

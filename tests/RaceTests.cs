@@ -145,8 +145,12 @@ namespace Tests
 				Assert.Equal("Bob", other.GetComponentInChildren<TextMesh>().text);
 				Assert.Equal(2, World.All<PlayerIconView>().Count());
 				long t = torverix.common.Timing.CurrentMilliseconds();
-				bob.Send("player:update", "{\"x\":-4,\"y\":30,\"r\":0,\"t\":\"" + (t + 100) + "\"}");
+				bob.Send("player:update", "{\"x\":-4,\"y\":30,\"r\":0,\"t\":\"" + (t + 10000) + "\"}");
 				World.Until(() => other.transform.localPosition.x < -3.9f && other.transform.localPosition.y > 20, "Bob's car moving");
+				// Its speed is that of the update alone: 10 units in the 10 s since it appeared.
+				float y = other.transform.localPosition.y;
+				World.Step(60);
+				Assert.InRange((other.transform.localPosition.y - y) / (60 * World.DT), 0.85f, 1.01f);
 				// Its minimap icon stands at the car's y within the race, as a share of the minimap's height.
 				PlayerIconView icon = World.All<PlayerIconView>().First(i => !i.isLocalPlayer);
 				float raceHeight = Get<torverix.game.models.IRaceModel>().RaceHeight;
@@ -215,12 +219,17 @@ namespace Tests
 		public void CrashExplodesTellsTheServerAndStartsANewCar()
 		{
 			World.Clear();
-			using (var peer = Bob(url, false))
+			using (var peer = Bob(url, true))
 			{
 				ToRaceAside("Ann");
 				PlayerView car = World.Find<PlayerView>();
+				// Bob's car a round ahead comes back into the new car's round.
+				World.Until(() => World.Find<OtherPlayerView>() != null, "Bob's car");
+				Transform bob = World.Find<OtherPlayerView>().transform;
+				bob.localPosition += new Vector3(0, Get<torverix.game.models.IRaceModel>().RaceHeight, 0);
 				Obstacle().transform.position = car.transform.position;
 				World.Until(() => World.Find<CarExplosionView>() != null, "the explosion", 5);
+				Assert.Equal(20f, bob.localPosition.y, 1);
 				World.Until(() => World.Find<PlayerView>() != null && World.Find<PlayerView>() != car, "a new car", 5);
 				Assert.True(World.Find<PlayerView>().transform.localPosition.y < 5);
 				Assert.True(Playing("crash_1"));

@@ -70,8 +70,8 @@ namespace Tests
 			Assert.False(NetworkEvent.GetBool("none", data));
 			Assert.Equal("", NetworkEvent.GetString("none", data));
 			Assert.Throws<FormatException>(() => NetworkEvent.GetStringAsInt("word", data));
-			Assert.Equal(7, NetworkEvent.Get<int>("id", data.GetField("id")));
-			Assert.Throws<JsonException>(() => NetworkEvent.Get<int>("o", data.GetField("o")));
+			Assert.Equal(7, NetworkEvent.Get<int>("id", data));
+			Assert.Throws<JsonException>(() => NetworkEvent.Get<int>("o", data));
 		}
 
 		[Fact]
@@ -139,6 +139,10 @@ namespace Tests
 			Assert.Equal(new Vector2(-60, -310), CanvasTools.IndicatorPosition(canvas, new Vector2(-100, -600), 10));
 			Assert.True(CanvasTools.IsOutOfScreen(cam, canvas, new Vector2(400, 0), target.position));
 			Assert.False(CanvasTools.IsOutOfScreen(cam, canvas, screen, target.position));
+			// An indicator to the left is turned a quarter from pointing up.
+			Quaternion left = CanvasTools.IndicatorRotation(new Vector2(-100, 0));
+			Assert.Equal(Quaternion.Euler(0, 0, 90).z, left.z, 4);
+			Assert.Equal(Quaternion.Euler(0, 0, 90).w, left.w, 4);
 		}
 
 		[Fact]

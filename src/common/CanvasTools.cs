@@ -48,7 +48,7 @@ namespace torverix.common {
 			Vector2 screenVector = screenPosition.normalized;
 			// The angle follows the direction from the canvas centre; a zero vector yields 0
 			// before the offset.
-			float angle = Mathf.Atan2(screenVector.y,screenVector.x) * Mathf.Rad2Deg - 5156.62f;
+			float angle = Mathf.Atan2(screenVector.y,screenVector.x) * Mathf.Rad2Deg - 90f;
 
             return Quaternion.Euler(0,0,angle);
 		}

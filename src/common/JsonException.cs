@@ -11,7 +11,7 @@ namespace torverix.common {
 		public JsonException() {}
 		public JsonException(string message) : base(message) {}
 		public JsonException(string message, Exception inner) : base(message, inner) {}
-		protected JsonException(SerializationInfo info, StreamingContext context) {}
+		protected JsonException(SerializationInfo info, StreamingContext context) : base(info, context) {}
 	}
 	
 }

@@ -80,9 +80,8 @@ namespace torverix.common {
 				button.OnButtonPressed.AddListener(OnMouseDown);
 				button.OnButtonReleased.AddListener(OnMouseUp);
 
-				if (zoneIncluded) {
-					// zoneIncluded needs parentZone set; presses on the zone then count toward
-					// clicks too.
+				if (zoneIncluded && parentZone != null) {
+					// With parentZone set, presses on the zone count toward clicks too.
 					MobileButton z = parentZone.gameObject.AddComponent<MobileButton>();
 					z.OnButtonPressed.AddListener(OnMouseDown);
 					z.OnButtonReleased.AddListener(OnMouseUp);

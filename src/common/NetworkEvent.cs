@@ -85,11 +85,12 @@ namespace torverix.common
         }
 
         /// <summary>
-        /// Converts by the JSON type tag; objects, arrays and null reach the exception, and
-        /// Convert.ChangeType throws when T cannot take the value.
+        /// Converts the named field by its JSON type tag; objects, arrays and null reach the
+        /// exception, and Convert.ChangeType throws when T cannot take the value.
         /// </summary>
         public static T Get<T>(string key, JSONObject obj)
         {
+            obj = obj.GetField(key);
             switch (obj.type)
             {
                 case JSONObject.Type.STRING:

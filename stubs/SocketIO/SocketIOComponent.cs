@@ -30,6 +30,15 @@ namespace SocketIO
 			list.Add(callback);
 		}
 
+		public void Off(string name, Action<SocketIOEvent> callback)
+		{
+			List<Action<SocketIOEvent>> list;
+			if (handlers.TryGetValue(name, out list))
+			{
+				list.Remove(callback);
+			}
+		}
+
 		public void OffAll(string name)
 		{
 			handlers.Remove(name);

@@ -67,7 +67,10 @@ public class LoadSceneCommand : Command
             AsyncOperation async = SceneManager.LoadSceneAsync(sceneNameCopy, LoadSceneMode.Additive);
 
             //Put up to date the progress bar with the async progress
-            updateLoadingViewSignal.Dispatch("Status", async.progress);
+            while (!async.isDone) {
+                updateLoadingViewSignal.Dispatch("Status", async.progress);
+                yield return null;
+            }
 
             //Wait for the scene to be loaded
             yield return async;

@@ -106,9 +106,9 @@ namespace torverix.game.controllers {
 
 				float y = Random.Range(0, raceModel.RaceHeight);
 
-				// Maps y to the road item beneath it so decor follows the road's sideways offset.
-				// y can equal the race height, which would index past the last item.
-				int posYItem = (int)(y / sizeRoadItem.y);
+				// Maps y to the road item beneath it so decor follows the road's sideways offset; y
+				// can equal the race height, which is the first item again.
+				int posYItem = (int)(y / sizeRoadItem.y) % road.RoadItems.Length;
 				RoadItem roadItemAtYPosition = road.RoadItems[posYItem];
 
 				float[] x = { Random.Range(startX + roadItemAtYPosition.GetPosition() * GameConstants.POINTS_PER_PIXEL_ROAD_ITEM, camX), Random.Range(startXNeg + roadItemAtYPosition.GetPosition() * GameConstants.POINTS_PER_PIXEL_ROAD_ITEM, -camX) };

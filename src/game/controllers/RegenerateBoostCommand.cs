@@ -27,9 +27,9 @@ namespace torverix.game.controllers {
 				boostRate = 100f - playerModel.Boost;
 			}
 			playerModel.Boost += boostRate;
-			// The decay can undershoot 100 by one frame's step, since nothing clamps it.
+			// The decay stops at 100, the car's base speed.
 			if(playerModel.CarConfig.MaxSpeed > 100f) {
-				playerModel.CarConfig.MaxSpeed -= Time.deltaTime * GameConstants.BOOST_REDUCE_SPEED;
+				playerModel.CarConfig.MaxSpeed = Mathf.Max(100f, playerModel.CarConfig.MaxSpeed - Time.deltaTime * GameConstants.BOOST_REDUCE_SPEED);
 			}
 			updateBoostLevelSignal.Dispatch(playerModel.Boost);
 			stopSoundSignal.Dispatch(CrossSounds.ACCELERATION_UP_DOWN);

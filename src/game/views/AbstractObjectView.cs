@@ -40,10 +40,9 @@ namespace torverix.game.views {
 			Init();
 
 			Vector2 vp = new Vector2(1,1);
-			// This overwrites the size set in SetCamera with double the world coordinates of the
-			// viewport corner, which equals the full view size only when the camera is centred on
-			// the origin.
-			Vector2 c = (Vector2)gameCamera.ViewportToWorldPoint(vp);
+			// This overwrites the size set in SetCamera with double the viewport corner's offset
+			// from the camera, the full view size.
+			Vector2 c = (Vector2)(gameCamera.ViewportToWorldPoint(vp) - gameCameraTransform.position);
 			float ch = c.y * 2f;
 			float cw = c.x * 2f;
 			cameraSize = new Vector2(cw, ch);

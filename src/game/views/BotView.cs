@@ -13,7 +13,7 @@ namespace torverix.game.views {
     public class BotView : View {
         private CarController controller;
 
-        private int[] follow;
+        private int[] follow = new int[1];
 
 		protected override void Start() {
 			base.Start();
@@ -24,8 +24,7 @@ namespace torverix.game.views {
             controller.Accelerate(CarController.AccelerationDirection.FORWARD, 1);
 
             int index = GetIndexForPosition();
-            // follow is never assigned in this file, so this index needs the array to be set
-            // first.
+            // follow holds one straight entry, the index that GetIndexForPosition gives.
             int follows = follow[index];
             if (follows == 1) {
                 // A value of 1 steers right and -1 steers left. Any other value keeps the car

@@ -50,12 +50,14 @@ namespace torverix.game.views {
 			view.OnTooFarSignal.AddListener(OnTooFar);
 			// The signal is global, so each mediator filters by its own view's ID.
 			removeNetworkObjectSignal.AddListener(OnRemoveObject);
+			gameOverSignal.AddListener(OnGameOver);
 		}
 
 		public override void OnRemove() {
 			view.OnViewportExit.RemoveListener(OnViewportExit);
 			view.OnTooFarSignal.RemoveListener(OnTooFar);
 			removeNetworkObjectSignal.RemoveListener(OnRemoveObject);
+			gameOverSignal.RemoveListener(OnGameOver);
 		}
 
         public void OnGameOver() {

@@ -102,8 +102,13 @@ namespace torverix.game.views
             // Available dist divided by time should give us a direction vector
             Vector3 sideDir = (this.currentExactPosition - this.previousExactPosition) / (float) localToRemote;
             
-            distances.Add(sideDir);
-            average = this.AverageVectors(distances.GetAllOrdered());
+            // The first update after a spawn or a reuse has no earlier position, so it gives no
+            // velocity sample.
+            if (this.previousSendTime != 0)
+            {
+                distances.Add(sideDir);
+                average = this.AverageVectors(distances.GetAllOrdered());
+            }
             // Add extra distance based on how long we have to play "catch up"
             // Player might update again before you use up available display time: Thus we want to gulp the distance
             // Example might be player who is in tunnel, traveling the same speed. But on screen, there will be less time available
@@ -174,6 +179,7 @@ namespace torverix.game.views
             this.currentExactPosition = this.prevPosition;
             this.extraPosition = this.updatePosition;
             this.distances.Clear();
+            this.previousSendTime = 0;
 
             this.gameObject.SetActive(false);
         }

@@ -65,6 +65,7 @@ namespace torverix.game.views
         {
             updateBoostLevelSignal.RemoveListener(view.SetBoostLevel);
             view.OnBoostButtonClicked.RemoveListener(OnBoostButtonClicked);
+            view.OnQuitGameSignal.RemoveListener(OnQuitGame);
             activateBoostSignal.RemoveListener(view.OnBoostActivated);
             regenerateBoostSignal.RemoveListener(view.OnBoostDisabled);
             playerScoreUpdateSignal.RemoveListener(view.PlayerScoreUpdate);

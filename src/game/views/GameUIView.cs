@@ -81,6 +81,7 @@ namespace torverix.game.views
             scoresScores.text = string.Empty;
             topScore.text = "TOP : 0";
             bestScore = 0;
+            playerScore.text = "0";
             currentScore = 0;
         }
 

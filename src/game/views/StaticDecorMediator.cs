@@ -42,15 +42,17 @@ namespace torverix.game.views {
 
 			view.OnViewportExit.AddListener(OnViewportExit);
 			view.OnTooFarSignal.AddListener(OnTooFar);
+			gameOverSignal.AddListener(OnGameOver);
 		}
 
 		public override void OnRemove() {
 			view.OnViewportExit.RemoveListener(OnViewportExit);
 			view.OnTooFarSignal.RemoveListener(OnTooFar);
+			gameOverSignal.RemoveListener(OnGameOver);
 		}
 
         /// <summary>
-        /// No listener is added for this method in this class.
+        /// On game over the decor goes back into the current round.
         /// </summary>
         public void OnGameOver() {
 			dynamicObjectReplaceSignal.Dispatch(view.GetTransform());

@@ -45,6 +45,7 @@ namespace torverix.game.views
             this.view.OnTooFarSignal.AddListener(this.OnTooFar);
             
             removeNetworkObjectSignal.AddListener(this.OnRemoveObject);
+            gameOverSignal.AddListener(this.OnGameOver);
         }
 
         public override void OnRemove()
@@ -53,6 +54,7 @@ namespace torverix.game.views
             this.view.OnTooFarSignal.RemoveListener(this.OnTooFar);
             
             removeNetworkObjectSignal.RemoveListener(this.OnRemoveObject);
+            gameOverSignal.RemoveListener(this.OnGameOver);
         }
 
         public void OnGameOver()
