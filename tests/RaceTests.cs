@@ -171,10 +171,11 @@ namespace Tests
 				BonusView bonus = World.Find<BonusView>();
 				int id = bonus.GetComponent<StaticObjectView>().ID;
 				bonus.transform.position = World.Find<PlayerView>().transform.position;
-				World.Until(() => Got(peer, "race:object:remove", d => (int)d["id"] == id), "the bonus reported");
-				Assert.DoesNotContain(World.All<StaticObjectView>(), v => v.ID == id);
+				// The label shows for a second, so it is looked at before the server's answer.
+				World.Until(() => World.All<StaticObjectView>().All(v => v.ID != id), "the bonus taken");
 				Assert.NotNull(World.Find("BonusUIPoint"));
 				Assert.True(Playing("pick_bonus"));
+				World.Until(() => Got(peer, "race:object:remove", d => (int)d["id"] == id), "the bonus reported");
 			}
 		}
 
@@ -187,12 +188,12 @@ namespace Tests
 				Transform car = World.Find<PlayerView>().transform;
 				World.Until(() => car.position.y > 900, "the end of the first round", 60);
 				Assert.True(float.Parse(Text("LapTimeText"), System.Globalization.CultureInfo.InvariantCulture) > 25);
-				World.Until(() => peer.Got("players:score:update") != null, "player:pass:line at the server", 60);
-				Assert.Equal(50, (int)peer.Got("players:score:update").AsArray().First(p => (string)p["name"] == "Ann")["score"]);
-				Assert.NotNull(World.Find("BonusUIRound"));
+				World.Until(() => World.Find("BonusUIRound") != null, "the round's label", 60);
 				Assert.True(Playing("round_done"));
 				World.Step(10);
 				Assert.True(float.Parse(Text("LapTimeText"), System.Globalization.CultureInfo.InvariantCulture) < 2);
+				World.Until(() => peer.Got("players:score:update") != null, "player:pass:line at the server", 60);
+				Assert.Equal(50, (int)peer.Got("players:score:update").AsArray().First(p => (string)p["name"] == "Ann")["score"]);
 			}
 		}
 
