@@ -115,7 +115,14 @@ namespace Tests
 			knobGo.transform.SetParent(zone, false);
 			KnobControl knob = knobGo.AddComponent<KnobControl>();
 			knob.parentZone = zone;
+			// A knob without a zone starts too, with no error in the log.
+			new GameObject("Alone").AddComponent<RectTransform>().gameObject.AddComponent<KnobControl>();
+			var log = new System.IO.StringWriter();
+			System.IO.TextWriter stderr = Console.Error;
+			Console.SetError(log);
 			World.Step();
+			Console.SetError(stderr);
+			Assert.DoesNotContain("Exception", log.ToString());
 			Drag(knobGo, new Vector2(300, 400));
 			Assert.Equal(42f, knobGo.transform.localPosition.x, 3);
 			Assert.Equal(56f, knobGo.transform.localPosition.y, 3);
