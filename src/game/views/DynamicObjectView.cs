@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace torverix.game.views {
 	/// <summary>
-	/// Animation part of the remote car view; the network smoothing is in DynamicObjectView.2.cs.
+	/// Animation part of the remote car view; the network smoothing is in DynamicObjectView.Network.cs.
 	/// </summary>
 	public partial class DynamicObjectView : AbstractObjectView {
 		
