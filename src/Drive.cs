@@ -27,7 +27,7 @@ public class Drive : MonoBehaviour {
         // this line throws.
         socket = GameObject.FindWithTag("Network").GetComponent<SocketIOComponent>();
         // The handler is registered before view is assigned, so a "move" event that arrives before
-        // line 218 runs would hit a null view.
+        // the last line runs would hit a null view.
         socket.On("move", MoveMe);
         tf = GetComponent<Transform>();
         view = GetComponent<DynamicObjectView>();

@@ -7,7 +7,7 @@ namespace torverix.common {
 	/// MobileButton supplies the press and release signals used for click detection.
 	/// </summary>
 	[RequireComponent(typeof(MobileButton))]
-	public class KnobControl : MonoBehaviour, IDragHandler, IEventSystemHandler, IEndDragHandler {
+	public class KnobControl : MonoBehaviour, IDragHandler, IEndDragHandler {
 		public enum KnobAxes : int
 		{
 			Both = 0,

@@ -39,9 +39,6 @@ namespace torverix.cross.controllers{
 			
 			while(activated){
 				
-				// Set here and never read later in the loop.
-				int mask = InputEvents.NULL;
-
 				// Left is checked first, so it wins when both arrows are held.
 				if(Input.GetKey(KeyCode.LeftArrow))
 					inputAxisSignal.Dispatch(InputEvents.LEFT, 1f);

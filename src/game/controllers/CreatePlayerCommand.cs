@@ -36,8 +36,6 @@ namespace torverix.game.controllers {
 		
 		public override void Execute () {
 
-			Transform contextTf = contextView.GetComponent<Transform>();
-
 			Transform parent = environment.GetComponent<Transform>();
 
 			GameObject[] spawnPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");

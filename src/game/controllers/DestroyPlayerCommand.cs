@@ -21,7 +21,7 @@ namespace torverix.game.controllers {
 			try {
 				PlayerView oldView = (PlayerView)injectionBinder.GetInstance(typeof(PlayerView), GameElements.PLAYER);
 				oldView.enabled = false;
-				Object.Destroy(((PlayerView)oldView).gameObject);
+				Object.Destroy(oldView.gameObject);
 				injectionBinder.Unbind<PlayerView>(GameElements.PLAYER);
 				injectionBinder.Unbind<CarController>(GameElements.PLAYER_CAR_CONTROLLER);
 			} catch (System.Exception e) {

@@ -16,9 +16,6 @@ namespace torverix.game.controllers
 
         public override void Execute()
         {
-            // The transform is fetched but never used by the sizing below.
-            Transform cameraTransform = gameCamera.GetComponent<Transform>();
-
             // Needs a loaded level tagged "Level"; with none, the next line throws a
             // NullReferenceException before the explicit check runs.
             GameObject level = GameObject.FindGameObjectWithTag("Level");
