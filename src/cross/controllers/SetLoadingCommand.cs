@@ -39,7 +39,7 @@ namespace torverix.cross.controllers
 		{
 			isLoading = true;
             //Load the scene asynchronously (in background)
-            AsyncOperation async = SceneManager.LoadSceneAsync("loading", LoadSceneMode.Additive);
+            AsyncOperation async = SceneManager.LoadSceneAsync(LoadingDatas.LOADING_SCENE_NAME, LoadSceneMode.Additive);
 
             //Wait for the scene to be loaded
             yield return async;

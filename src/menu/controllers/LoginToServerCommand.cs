@@ -27,7 +27,7 @@ namespace torverix.menu.controllers {
         public override void Execute() {
             JSONObject result = new JSONObject();
             result.AddField("name", this.name);
-            network.Send("player:login", result);
+            network.Send(MenuNetworkEvents.PLAYER_LOGIN, result);
            
             // Checks the connection once, without retrying, and only reports the result.
             ConnectionTester.TestConnection(delegate (bool available, string msg) {

@@ -23,7 +23,7 @@ namespace torverix.menu.controllers
         public void Init()
         {
             Debug.Log("Init MenuNetworkListener");
-            network.Listen("player:login", PlayerLogged);
+            network.Listen(MenuNetworkEvents.PLAYER_LOGIN, PlayerLogged);
         }
 
         /// <summary>
