@@ -9,10 +9,7 @@ namespace torverix.game.models {
 		private float maxAcceleration = 0.3f;
         private float accelerationStrength = 0.5f;
         private float slowDown = 0.2f;
-        /// <summary>
-        /// The name is kept as it stands because the property BreakStrength exposes it.
-        /// </summary>
-        private float breakStrength = 0.5f;
+        private float brakeStrength = 0.5f;
         private float steerStrength = 50f;
         private float maxSpeed = 50f;
         private float maxSteer = 30f;
@@ -24,7 +21,7 @@ namespace torverix.game.models {
 		public float MaxAcceleration { get { return maxAcceleration; } set { maxAcceleration = value; } }
         public float AccelerationStrength { get { return accelerationStrength; } set { accelerationStrength = value; } }
         public float SlowDown { get { return slowDown; } set { slowDown = value; } }
-        public float BreakStrength { get { return breakStrength; } set { breakStrength = value; } }
+        public float BrakeStrength { get { return brakeStrength; } set { brakeStrength = value; } }
         public float SteerStrength { get { return steerStrength; } set { steerStrength = value; } }
         public float MaxSpeed { get { return maxSpeed; } set { maxSpeed = value; } }
         public float MaxSteer { get { return maxSteer; } set { maxSteer = value; } }

@@ -85,7 +85,7 @@ namespace torverix.game.views
                 // What direction is acceleration going, so we can decelerate in the oposite direction
                 float valueSign = this.acceleration > 0 ? 1 : -1;
                 // Braking is applied after the decay, so both can act in the same frame.
-                this.acceleration -= (carConfig.BreakStrength * valueSign) * deltaTime;
+                this.acceleration -= (carConfig.BrakeStrength * valueSign) * deltaTime;
             }
 
             // Steer based on direction, do nothing if car is completely still
