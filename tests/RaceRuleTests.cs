@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The rules the race jobs rest on: the road's wrap, the pool running out, the wrap of far objects, the boost's bounds.
+	/// The rules the race rests on: the road's wrap, the pool running out, the wrap of far objects, the boost's bounds.
 	/// </summary>
 	[Collection("game")]
 	public class RaceRuleTests

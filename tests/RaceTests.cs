@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// One test per race job (JOBS.md 11-21, 23), driven through the host's scenes, the frame loop and the server stand-in.
+	/// The race, from the start to the finish and back to the menu, driven through the host's scenes, the frame loop and the server stand-in.
 	/// </summary>
 	[Collection("game")]
 	public class RaceTests

@@ -1,4 +1,4 @@
-// Stand-in for the game server: answers the client's socket.io events, per room (table in DESIGN.md).
+// Stand-in for the game server: answers the client's socket.io events, per room.
 const { Server } = require('socket.io');
 
 const PORT = Number(process.env.PORT) || 3000;
