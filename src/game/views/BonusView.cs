@@ -21,7 +21,7 @@ namespace torverix.game.views {
         }
 
         void OnTriggerEnter2D(Collider2D other) {
-            if (other.gameObject.tag == "Player") {
+            if (other.gameObject.tag == CommonTags.PLAYER) {
                 PlayerTakeBonus.Dispatch();
                 // The pickup is deactivated after the dispatch, so the same pickup cannot fire
                 // twice.

@@ -68,7 +68,7 @@ namespace torverix.game.views
 
             // Only objects tagged "Player" start the timer; other cars crossing the trigger are
             // ignored.
-            if (coll.gameObject.tag != "Player")
+            if (coll.gameObject.tag != CommonTags.PLAYER)
             {
                 return;
             }
@@ -93,7 +93,7 @@ namespace torverix.game.views
             }
 
 
-            if (coll.gameObject.tag != "Player")
+            if (coll.gameObject.tag != CommonTags.PLAYER)
             {
                 return;
             }
